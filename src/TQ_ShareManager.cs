@@ -13,7 +13,7 @@ public class TQ_ShareManager : MonoBehaviour {
 		diffusion = GetComponent<Diffusion>() as Diffusion;
 	}
 	public void Share(string content , bool screenshot ){
-		TQHelper.instance.share(content , string.Empty , screenshot);
+		StartCoroutine(shareCoroutine(content , string.Empty , screenshot));
 	}
 
 	IEnumerator shareCoroutine(string content , string urlToShare, bool shareScreenshot){

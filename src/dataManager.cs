@@ -143,3 +143,11 @@ public class LevelPack
 	/// </summary>
 	public List<string> cleared=new List<string>();
 }
+public class LevelData
+{
+	public string fileName;
+	public string correctString;
+	public List<char> letters=new List<char>();
+	public string helpString;
+	public string category;
+}
