@@ -58,8 +58,8 @@ public class levelClearedManager : MonoBehaviour {
 	void WonFreeTicket()
 	{
 		Debug.Log("You Won The Free Ticket");
-		nonDestruct.instance.showSpinWheel();
 		dataManager.spinTicketCount++;
+		nonDestruct.instance.showSpinWheel();
 		LevelPack.corrects=0;
 	}
 

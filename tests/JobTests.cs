@@ -130,6 +130,7 @@ public class JobTests : GameTest {
 		Assert.Single(new[] { "share", "boostPack", "noAdsPack" }, name => find(name) != null);
 		Assert.Equal(1, dataManager.spinTicketCount);
 		Assert.NotNull(find("spinWheel"));
+		Assert.Null(find("noTickets"));
 	}
 
 	[Fact]
