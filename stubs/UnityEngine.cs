@@ -27,7 +27,7 @@ namespace UnityEngine {
 		static void copyFields(Object from, Object to, Dictionary<Object, Object> copies) {
 			for (Type type = from.GetType(); type != null; type = type.BaseType) {
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if ((field.Attributes & FieldAttributes.NotSerialized) == 0) {
+					if (!field.IsDefined(typeof(NonSerializedAttribute))) {
 						object value = field.GetValue(from);
 						field.SetValue(to, value is Object inTree && copies.ContainsKey(inTree) ? copies[inTree] : value);
 					}
