@@ -1,4 +1,4 @@
-// Stand-in for the SimpleJSON parser, over System.Text.Json: indexers by key and index, Value "" when absent.
+// Stand-in for the SimpleJSON parser, over System.Text.Json: indexers by key and index, Count, Value "" when absent.
 using System.Text.Json;
 
 namespace SimpleJSON {
@@ -18,6 +18,10 @@ namespace SimpleJSON {
 
 		public JSONNode this[int index] {
 			get { return new JSONNode(element.ValueKind == JsonValueKind.Array && index < element.GetArrayLength() ? element[index] : default(JsonElement)); }
+		}
+
+		public int Count {
+			get { return element.ValueKind == JsonValueKind.Array ? element.GetArrayLength() : 0; }
 		}
 
 		public string Value {

@@ -123,7 +123,7 @@ namespace UnityEngine {
 
 	public enum KeyCode { Escape }
 	public enum TextureFormat { RGB24 }
-	public enum ScreenOrientation { Portrait, LandscapeLeft }
+	public enum ScreenOrientation { Portrait, LandscapeLeft, LandscapeRight }
 
 	public static class Time {
 		public static float time { get; internal set; }

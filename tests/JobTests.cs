@@ -193,7 +193,7 @@ public class JobTests : GameTest {
 	public void CrossPromotionOnALaterLaunchDropsInstalledAppsAndOpensTheStore() {
 		string picture = new System.Uri(Path.Combine(System.AppContext.BaseDirectory, "Resources/Levels/1/apple.png")).AbsoluteUri;
 		File.WriteAllText(Path.Combine(saveFolder, "ads.json"), "{\"Android\":[" + string.Join(",", new[] { "one", "two" }.Select(app =>
-			"{\"ButtonTitle\":\"GET " + app + "\",\"BundleID\":\"com." + app + "\",\"BundleIDCheck\":\"com." + app + ",com." + app + ".lite\",\"PIURL\":\"" + picture + "\"}")) + "]}");
+			"{\"ButtonTitle\":\"GET " + app + "\",\"BundleID\":\"com." + app + "\",\"BundleIDCheck\":\"com." + app + (app == "one" ? ",com.one.lite" : "") + "\",\"PIURL\":\"" + picture + "\"}")) + "]}");
 		launch();
 		TQHelper.instance.installedApps.Add("com.one.lite");
 		PlayerLoop.Run(1);

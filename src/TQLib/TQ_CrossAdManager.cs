@@ -81,7 +81,7 @@ namespace TQLib {
 			//JSON string to JSON.Parse
 			JSONNode jsonStore = JSON.Parse (JSONString);
 			string platform = TQ_Constanst.platform;
-			for (int i = 0 ; i <=1 ; i++){
+			for (int i = 0 ; i < jsonStore[platform].Count ; i++){
 			
 				adInfo jnode = new adInfo();
 				jnode.appName = jsonStore[platform][i] ["AppName"].Value;
@@ -100,7 +100,7 @@ namespace TQLib {
 				//we need split value when store multiple bundleIDs
 				jnode.bundleIDCheck = bID.Split(',').ToList<string>();
 				Debug.Log (jnode.appName);
-				Debug.Log ("Bundle ID" + jnode.bundleIDCheck[0] + "1- "  + jnode.bundleIDCheck[1]);
+				Debug.Log ("Bundle ID " + string.Join (", ", jnode.bundleIDCheck));
 				//Add values to JSon Object....
 				Ads.Add (jnode); 
 			}
@@ -147,7 +147,7 @@ namespace TQLib {
 
 		IEnumerator DownloadAdImage() {
 			string URL = string.Empty;
-				if (Screen.orientation == ScreenOrientation.LandscapeLeft)
+				if (Screen.orientation == ScreenOrientation.LandscapeLeft || Screen.orientation == ScreenOrientation.LandscapeRight)
 					URL = Ads [0].LURL;
 				else
 					URL = Ads [0].PURL;
