@@ -131,6 +131,7 @@ public class SpinWheel : MonoBehaviour {
 			break;
 		case 7:
 			dataManager.spinTicketCount += 2;
+			ticketCount.text = dataManager.spinTicketCount.ToString();
 			msg = "You won 2 Free Spin ticket";
 			break;
 			case 8:
