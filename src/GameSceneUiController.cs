@@ -60,11 +60,12 @@ public class GameSceneUiController : MonoBehaviour
     }
 
     /// <summary>
-    /// Unsubscribes so the static event stops calling into a disabled controller.
+    /// Unsubscribes so the static events stop calling into a destroyed controller.
     /// </summary>
-    void OnDisable()
+    void OnDestroy()
     {
         nonDestruct.OnChangeCoins -= HandleOnChangeCoins;
+        TQLib.TQ_CrossAdManager.OnAdReceived -= onAdReceived;
     }
 
     public void openStore()

@@ -12,6 +12,10 @@ public class KeyPadButton : MonoBehaviour
     {
         GameController.onclear += onLevelClear;
     }
+    void OnDestroy()
+    {
+        GameController.onclear -= onLevelClear;
+    }
     void onLevelClear()
     {
     }

@@ -32,6 +32,10 @@ public class SpinWheel : MonoBehaviour {
 		nonDestruct.OnChangeCoins += HandleOnChangeCoins;
 	}
 
+	void OnDestroy(){
+		nonDestruct.OnChangeCoins -= HandleOnChangeCoins;
+	}
+
 	void HandleOnChangeCoins ()
 	{
 		ticketCount.text = dataManager.spinTicketCount.ToString();

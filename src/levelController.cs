@@ -18,7 +18,7 @@ public class levelController : MonoBehaviour {
 		nonDestruct.instance.HideTransition();
 		GetLevelPacks();   
 		goldCoinsCount.text = dataManager.CoinsCount.ToString();
-		// This is removed in OnDisable.
+		// This is removed in OnDestroy.
 		nonDestruct.OnChangeCoins += HandleOnChangeCoins;
 		
 
@@ -34,7 +34,7 @@ public class levelController : MonoBehaviour {
 		goldCoinsCount.text = dataManager.CoinsCount.ToString();
 	}
 
-	void OnDisable()
+	void OnDestroy()
 	{
 		nonDestruct.OnChangeCoins -= HandleOnChangeCoins;
 	}

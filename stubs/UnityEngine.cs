@@ -152,7 +152,7 @@ namespace UnityEngine {
 			return copy;
 		}
 
-		// Takes the object and its children out of the scene: no more messages, invokes or coroutines.
+		// Takes the object and its children out of the scene, with OnDestroy: no more messages, invokes or coroutines.
 		internal void destroy() {
 			if (inScene && activeInHierarchy) {
 				changed(false);
@@ -161,6 +161,9 @@ namespace UnityEngine {
 		}
 
 		internal void unregister() {
+			foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().Where(b => b.awoken).ToList()) {
+				behaviour.call("OnDestroy");
+			}
 			inScene = false;
 			PlayerLoop.objects.Remove(this);
 			foreach (Transform child in transform) {
