@@ -19,7 +19,7 @@ public class changeColor : MonoBehaviour {
 
 	void ChangeColor()
 	{
-		(gameObject.GetComponent<Image> () as Graphic).color = hexToColor (dataManager.bgColor [dataManager.selectedColor]);
+		gameObject.GetComponent<Image> ().color = hexToColor (dataManager.bgColor [dataManager.selectedColor]);
 
 	}
 

@@ -43,7 +43,7 @@ public class KeyPadButton : MonoBehaviour
             {
                 isMoved = true;
                 // Saves the keypad position so a second press can return the button there.
-                originalPosition = transform.transform.position;
+                originalPosition = transform.position;
                 transform.DOScale(new Vector3(0.7f, 0.7f, 0.7f), 0.2f);
                 transform.DOMove(GameController.instance.wordsObjects[freeSlot].transform.position, 0.25f, false);
                 // Only the first character of the button label fills the slot.

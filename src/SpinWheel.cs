@@ -95,7 +95,7 @@ public class SpinWheel : MonoBehaviour {
 			yield return 0;
 		}
 		//function for angle to number convert...
-		int num = (int)(((int)(transform.eulerAngles.z))/36) + 1;
+		int num = (int)transform.eulerAngles.z / 36 + 1;
 		gift(num);
 		spinning = false;
 		closeBtn.interactable = true;

@@ -10,7 +10,7 @@ public class TQ_ShareManager : MonoBehaviour {
 	private Diffusion diffusion;
 	 
 	void Start () {
-		diffusion = GetComponent<Diffusion>() as Diffusion;
+		diffusion = GetComponent<Diffusion>();
 	}
 	public void Share(string content , bool screenshot ){
 		StartCoroutine(shareCoroutine(content , string.Empty , screenshot));

@@ -118,8 +118,8 @@ public static class dataManager  {
 
 			Debug.Log(PlayerPrefs.GetInt("removeAdsPurchased"));
 
-			removeAdsPurchased=PlayerPrefs.GetInt("removeAdsPurchased")==1?true:false;
-			boostStartPurchased=PlayerPrefs.GetInt("boostStartPurchased")==1?true:false;
+			removeAdsPurchased=PlayerPrefs.GetInt("removeAdsPurchased")==1;
+			boostStartPurchased=PlayerPrefs.GetInt("boostStartPurchased")==1;
 			unlockPack=PlayerPrefsX.GetIntArray("unlockPack").ToList();
 		}
 		else

@@ -98,7 +98,7 @@ namespace TQLib {
 				jnode.AppID = jsonStore[platform][i] ["AppID"].Value;
 				string bID = jsonStore[platform][i] ["BundleIDCheck"].Value;
 				//we need split value when store multiple bundleIDs
-				jnode.bundleIDCheck = bID.Split(',').ToList<string>();
+				jnode.bundleIDCheck = bID.Split(',').ToList();
 				Debug.Log (jnode.appName);
 				Debug.Log ("Bundle ID " + string.Join (", ", jnode.bundleIDCheck));
 				//Add values to JSon Object....
