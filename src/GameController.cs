@@ -286,7 +286,6 @@ public class GameController : MonoBehaviour {
         removeIncorrectLetter();
 
         List<int> availableSlotData = new List<int>();
-        availableSlotData.Clear();
 
         string str = string.Empty;
         for (int i = 0; i < characters.Count; i++) {
@@ -335,7 +334,6 @@ public class GameController : MonoBehaviour {
 
         List<int> ids = new List<int>();
         List<GameObject> tempKeyButtons = new List<GameObject>();
-        tempKeyButtons.Clear();
         string str = string.Empty;
 
         string correctWord = dataManager.levelData[saveManager.selectedLevel].correctString;

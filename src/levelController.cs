@@ -108,15 +108,13 @@ public class levelController : MonoBehaviour {
 
 		if (dataManager.levelPack.Count == 0) {
 			for (int i = 0; i < dataManager.packs.Count; i++) {
-				LevelPack temp=new LevelPack();
-				dataManager.levelPack.Add (temp);
+				dataManager.levelPack.Add (new LevelPack());
 			}
 		} else if (dataManager.levelPack.Count < dataManager.packs.Count) {
 			int oldCount=dataManager.levelPack.Count;
 			for(int i=oldCount;i<dataManager.packs.Count;i++)
 			{
-				LevelPack temp=new LevelPack();
-				dataManager.levelPack.Add (temp);
+				dataManager.levelPack.Add (new LevelPack());
 			}
 		}
 	}

@@ -169,9 +169,8 @@ namespace TQLib {
 
 		public void openStoreLink() {
 			hideFullScreenAd ();
-			string myUrlToOpen = string.Empty;
 			//market://details?id=com.io.liteoutbreak
-			myUrlToOpen  = "market://details?id=" + Ads [0].bundleID;
+			string myUrlToOpen  = "market://details?id=" + Ads [0].bundleID;
 			//appURLSchema appName = market
 			//bundleID = Id.
 			Application.OpenURL (myUrlToOpen);
