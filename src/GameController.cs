@@ -9,7 +9,6 @@ public class GameController : MonoBehaviour {
     public delegate void levelClearAction();
 
     private List<string> currentLevelPack;
-    private int l;
 
     private bool helpReveled;
     private bool magicWandUsed;

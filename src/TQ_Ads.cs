@@ -76,10 +76,4 @@ public class TQ_Ads : MonoBehaviour
             AdTapsy.ShowInterstitial ();
         }
     }
-
-    
-
-    private static AdTapsy.ATDelegate ai;
-
-    private static AdTapsy.ATDelegate aj;
 }
