@@ -185,10 +185,10 @@ public class GameController : MonoBehaviour {
 
         // Each loop is 0.1s in and 0.1s out, and there are 4 loops. That is 0.8s of flashing,
         // which starts 0.4s after a wrong answer.
-        var q = DOTween.Sequence();
-        q.Append(GameSceneUiController.instance.indicator.DOFade(0.5f, 0.1f));
-        q.Append(GameSceneUiController.instance.indicator.DOFade(0.0f, 0.1f));
-        q.SetLoops(4);
+        var flashSeq = DOTween.Sequence();
+        flashSeq.Append(GameSceneUiController.instance.indicator.DOFade(0.5f, 0.1f));
+        flashSeq.Append(GameSceneUiController.instance.indicator.DOFade(0.0f, 0.1f));
+        flashSeq.SetLoops(4);
     }
 
     public void showGameOverPanel() {

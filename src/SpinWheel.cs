@@ -66,9 +66,9 @@ public class SpinWheel : MonoBehaviour {
 			dataManager.spinTicketCount --;
 			ticketCount.text = dataManager.spinTicketCount.ToString();
 			ticketflyAway.SetActive(true);
-			Sequence flysrq = DOTween.Sequence();
-			flysrq.Append(ticketflyAway.transform.DOMoveY(ticketflyAway.transform.position.y + 30,0.4f));
-			flysrq.Append(ticketflyAway.transform.DOScale(Vector3.zero,0.1f));
+			Sequence flySeq = DOTween.Sequence();
+			flySeq.Append(ticketflyAway.transform.DOMoveY(ticketflyAway.transform.position.y + 30,0.4f));
+			flySeq.Append(ticketflyAway.transform.DOScale(Vector3.zero,0.1f));
 			StartCoroutine(DoSpin(5.0f, Random.Range(2500,3000)));
 			closeBtn.interactable = false;
 			Invoke("resetFlyAway",0.6f);
@@ -78,9 +78,9 @@ public class SpinWheel : MonoBehaviour {
 
 	void resetFlyAway(){
 		ticketflyAway.SetActive (false);
-		Sequence flysrq = DOTween.Sequence();
-		flysrq.Append(ticketflyAway.transform.DOMoveY(ticketflyAway.transform.position.y - 30,0));
-		flysrq.Append(ticketflyAway.transform.DOScale(Vector3.one,0));
+		Sequence flySeq = DOTween.Sequence();
+		flySeq.Append(ticketflyAway.transform.DOMoveY(ticketflyAway.transform.position.y - 30,0));
+		flySeq.Append(ticketflyAway.transform.DOScale(Vector3.one,0));
 	}
 
 	public IEnumerator DoSpin ( float time , float angle ){

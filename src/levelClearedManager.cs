@@ -81,20 +81,20 @@ public class levelClearedManager : MonoBehaviour {
 		variableBtn.SetActive (true);
 		Panel.SetActive(true);
 
-		Sequence s = DOTween.Sequence ();
-		s.Append (Panel.transform.DOScale (Vector3.one, 0.3f));
-		s.Append(correctAnswer.transform.DOScale (Vector3.one, 0.7f).SetEase(Ease.OutElastic));
-		s.Append (variableBtn.transform.DOLocalMoveY (variableBtn.transform.localPosition.y + 120, 0.5f));
+		Sequence panelSeq = DOTween.Sequence ();
+		panelSeq.Append (Panel.transform.DOScale (Vector3.one, 0.3f));
+		panelSeq.Append(correctAnswer.transform.DOScale (Vector3.one, 0.7f).SetEase(Ease.OutElastic));
+		panelSeq.Append (variableBtn.transform.DOLocalMoveY (variableBtn.transform.localPosition.y + 120, 0.5f));
 
 
-		Sequence s3 = DOTween.Sequence ();
+		Sequence prevBtnSeq = DOTween.Sequence ();
 		// The prev and next buttons wait 1 s, then slide down 90.
-		s3.AppendInterval(1);
-		s3.Append (prevBtn.transform.DOLocalMoveY (prevBtn.transform.localPosition.y-90, 0.7f));
+		prevBtnSeq.AppendInterval(1);
+		prevBtnSeq.Append (prevBtn.transform.DOLocalMoveY (prevBtn.transform.localPosition.y-90, 0.7f));
 
-		Sequence s4 = DOTween.Sequence ();
-		s4.AppendInterval(1);
-		s4.Append (nextBtn.transform.DOLocalMoveY (nextBtn.transform.localPosition.y-90, 0.7f));
+		Sequence nextBtnSeq = DOTween.Sequence ();
+		nextBtnSeq.AppendInterval(1);
+		nextBtnSeq.Append (nextBtn.transform.DOLocalMoveY (nextBtn.transform.localPosition.y-90, 0.7f));
 
 		// The ad check comes 1.5 s after the panel and only shows an ad if the last one is over 30
 		// s old.
