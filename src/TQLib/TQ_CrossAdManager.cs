@@ -83,26 +83,26 @@ namespace TQLib {
 			string platform = TQ_Constanst.platform;
 			for (int i = 0 ; i < jsonStore[platform].Count ; i++){
 			
-				adInfo jnode = new adInfo();
-				jnode.appName = jsonStore[platform][i] ["AppName"].Value;
-				jnode.urlScheme = jsonStore[platform][i] ["UrlScheme"].Value;
-				jnode.bundleID =   jsonStore[platform][i] ["BundleID"].Value;
+				adInfo info = new adInfo();
+				info.appName = jsonStore[platform][i] ["AppName"].Value;
+				info.urlScheme = jsonStore[platform][i] ["UrlScheme"].Value;
+				info.bundleID =   jsonStore[platform][i] ["BundleID"].Value;
 
-				jnode.ButtonTitle = jsonStore[platform][i] ["ButtonTitle"].Value;
-				jnode.AlertTitle = jsonStore[platform][i] ["AlertTitle"].Value;
-				jnode.AlertContent = jsonStore[platform][i] ["AlertContent"].Value;
-				jnode.YesString = jsonStore[platform][i] ["YesButton"].Value;
-				jnode.NoString = jsonStore[platform][i] ["NoButton"].Value;
-				jnode.PURL = jsonStore[platform][i] ["PIURL"].Value;
-				jnode.LURL = jsonStore[platform][i] ["LIURL"].Value;
-				jnode.AppID = jsonStore[platform][i] ["AppID"].Value;
+				info.ButtonTitle = jsonStore[platform][i] ["ButtonTitle"].Value;
+				info.AlertTitle = jsonStore[platform][i] ["AlertTitle"].Value;
+				info.AlertContent = jsonStore[platform][i] ["AlertContent"].Value;
+				info.YesString = jsonStore[platform][i] ["YesButton"].Value;
+				info.NoString = jsonStore[platform][i] ["NoButton"].Value;
+				info.PURL = jsonStore[platform][i] ["PIURL"].Value;
+				info.LURL = jsonStore[platform][i] ["LIURL"].Value;
+				info.AppID = jsonStore[platform][i] ["AppID"].Value;
 				string bID = jsonStore[platform][i] ["BundleIDCheck"].Value;
 				//we need split value when store multiple bundleIDs
-				jnode.bundleIDCheck = bID.Split(',').ToList();
-				Debug.Log (jnode.appName);
-				Debug.Log ("Bundle ID " + string.Join (", ", jnode.bundleIDCheck));
+				info.bundleIDCheck = bID.Split(',').ToList();
+				Debug.Log (info.appName);
+				Debug.Log ("Bundle ID " + string.Join (", ", info.bundleIDCheck));
 				//Add values to JSon Object....
-				Ads.Add (jnode); 
+				Ads.Add (info); 
 			}
 			checkAppStatus ();
 		}
