@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test for each job the game offers, played through the example's scenes.
-public class JobTests : GameTest {
+// One test for each thing a player can do, played through the example's scenes.
+public class PlayTests : GameTest {
 	[Fact]
 	public void StartLoadsTheSavedGameAndOpensThePackList() {
 		PlayerPrefs.SetInt("CoinsCount", 42);
