@@ -52,9 +52,9 @@ namespace TQLib {
 				return;
 			} 
 			//calling server req in every start
-			StartCoroutine (downloadJasonFile ());
+			StartCoroutine (downloadJSONFile ());
 		}
-		IEnumerator downloadJasonFile() {
+		IEnumerator downloadJSONFile() {
 		
 			yield return null ; 
 		
